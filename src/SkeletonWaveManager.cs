@@ -46,10 +46,8 @@ public class SkeletonWaveManager : MonoBehaviour
 
     void Start()
     {
-        // This runs before currentWave is set to 1, so the label shows the inspector value until
-        // the first clear updates it.
-        waveText.text = "Wave: " + NumberToRoman(currentWave);
         currentWave = 1;
+        waveText.text = "Wave: " + NumberToRoman(currentWave);
         waveActive = false;
         maxWaves = skeletonsPerWave.Length;
 
