@@ -4,9 +4,9 @@ using UnityEngine;
 using TMPro;
 
 /// <summary>
-/// Runs the wave loop: spawns the configured counts per wave, detects a clear when no
-/// "Skeleton"-tagged objects remain, shows that wave's dialogue, then starts the next wave once the
-/// dialogue is closed.
+/// Runs the wave loop: spawns the configured counts per wave, detects a clear when all have
+/// spawned and no "Skeleton"-tagged objects remain, shows that wave's dialogue, then starts the
+/// next wave once the dialogue is closed.
 /// </summary>
 public class SkeletonWaveManager : MonoBehaviour
 {
@@ -15,6 +15,7 @@ public class SkeletonWaveManager : MonoBehaviour
     private GameObject[] skeletons;
     public bool waveActive;
     private int maxWaves;
+    private int spawnsLeft;
 
 
     public GameObject skeleton;
@@ -72,8 +73,8 @@ public class SkeletonWaveManager : MonoBehaviour
         }
 
         // waveActive is true from StartWave on, so a clear is only detected while a wave is
-        // running, never between waves.
-        if (skeletons.Length == 0 && waveActive) //on wave clear
+        // running, never between waves, and once all of its skeletons have spawned.
+        if (skeletons.Length == 0 && waveActive && spawnsLeft == 0) //on wave clear
         {
             //shows dialogue box related to the wave
             for (int i = 0; i < dialogueBoxPerWaveClear.Length; i++)
@@ -108,6 +109,7 @@ public class SkeletonWaveManager : MonoBehaviour
 
             int pos = Random.Range(0, spawnpositions.Length);
             Instantiate(skeleton, spawnpositions[pos].transform.position, Quaternion.identity);
+            spawnsLeft--;
 
             yield return new WaitForSeconds(spawnDelay);
 
@@ -121,6 +123,7 @@ public class SkeletonWaveManager : MonoBehaviour
 
             int pos = Random.Range(0, spawnpositions.Length);
             Instantiate(bigSkeleton, spawnpositions[pos].transform.position, Quaternion.identity);
+            spawnsLeft--;
 
             yield return new WaitForSeconds(spawnDelay);
 
@@ -133,6 +136,7 @@ public class SkeletonWaveManager : MonoBehaviour
 
             int pos = Random.Range(0, spawnpositions.Length);
             Instantiate(casterSkeleton, spawnpositions[pos].transform.position, Quaternion.identity);
+            spawnsLeft--;
 
             yield return new WaitForSeconds(spawnDelay);
 
@@ -144,6 +148,7 @@ public class SkeletonWaveManager : MonoBehaviour
     public void StartWave(int wave)
     {
         waveActive = true;
+        spawnsLeft = skeletonsPerWave[wave - 1] + bigSkeletonsPerWave[wave - 1] + casterSkeletonsPerWave[wave - 1];
         Debug.Log("start wave " + currentWave);
 
         StartCoroutine(SpawnWaveSkeletons(wave));

@@ -21,9 +21,11 @@ public class GameTests
     public void WaveLoopSpawnsEachWaveAndWaitsForItsDialogue()
     {
         GameObject[] dialogues = scene.waves.dialogueBoxPerWaveClear;
+        Run(.05f);
+        KillAllSkeletons();
         Run(2.5f);
         Assert.Equal("Wave: I", scene.waves.waveText.text);
-        Assert.Equal(4, Tagged("Skeleton").Length);
+        Assert.Single(Tagged("Skeleton"));
         KillAllSkeletons();
         Assert.Equal("Wave: II", scene.waves.waveText.text);
         Assert.True(dialogues[0].activeSelf && !dialogues[1].activeSelf);
