@@ -3,9 +3,9 @@ using UnityEngine;
 public class SwordRotateManager : MonoBehaviour
 {
     public float moveSpeed = 6f;
-    [HeaderAttribute("Facing Left")]
+    [Header("Facing Left")]
     public float minAngleL = 10f, maxAngleL = 160f;
-    [HeaderAttribute("Facing Right")]
+    [Header("Facing Right")]
     public float maxAngleR = -10f, minAngleR = -160f;
 
     public PlayerController controller;
