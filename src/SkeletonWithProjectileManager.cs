@@ -123,11 +123,9 @@ public class SkeletonWithProjectileManager : MonoBehaviour
 
     private Vector3 RandomPos()
     {
-        Vector3 cp = gameObject.transform.position;
-
         // Scatters pieces up to 0.7 horizontally and 0.1 vertically around the skeleton, keeping
         // its z.
-        return new Vector3(transform.position.x + Random.Range(-.7f, .7f), transform.position.y + Random.Range(-.1f, .1f), cp.z);
+        return new Vector3(transform.position.x + Random.Range(-.7f, .7f), transform.position.y + Random.Range(-.1f, .1f), transform.position.z);
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
